@@ -1,0 +1,34 @@
+using Ralvavik.MigrationData.Invoice.Validation.Service.Models;
+using Ralvavik.MigrationData.Shared.Models.Constants;
+using Ralvavik.MigrationData.Shared.Interface;
+using Ralvavik.MigrationData.Validation.Service.Extensions;
+
+namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.InvoiceItems
+{
+    public class ReturnInvoiceItemValidationRule : IInvoiceItemValidationRule
+    {
+        public void Validate(
+            ImportInvoiceItemModel invoiceItem,
+            ImportInvoiceModel invoice,
+            IValidationResultBuilder validationResultBuilder)
+        {
+            if (invoiceItem.Quantity > -1 && invoiceItem.Type.EqualsIgnoreCase("RETURN"))
+            {
+                var variables = new Dictionary<string, string>
+                {
+                    { ValidationMessageVariables.Quantity, invoiceItem.Quantity.ToString() },
+                    { ValidationMessageVariables.UniqueReceiptId, invoice.UniqueReceiptId.ToString() },
+                    { ValidationMessageVariables.FileLineNumber, invoiceItem.FileLineNumber.ToString()},
+                };
+
+                validationResultBuilder.AddValidationRuleErrorMessage(
+                    ValidationMessageIdentifiers.InvalidQuantityOnReturn,
+                    variables);
+            }
+        }
+        public static IInvoiceItemValidationRule FromDefault()
+        {
+            return new ReturnInvoiceItemValidationRule();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using Ralvavik.MigrationData.Invoice.Validation.Service.Models;
+using Ralvavik.MigrationData.Shared.Interface;
+using Ralvavik.MigrationData.Validation.Service.ValidationRules;
+
+namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invoice
+{
+    internal class InvoiceCreateDateStrictDateValidationRule : IInvoiceValidationRule
+    {
+        public static InvoiceCreateDateStrictDateValidationRule FromDefault()
+        {
+            return new InvoiceCreateDateStrictDateValidationRule();
+        }
+
+        public void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder)
+        {
+            DateTimeOffset parsedValue;
+            foreach (var invoice in invoices)
+            {
+                if (!StrictDateValidator.Validate(invoice.CreatedDate.ToString(), out parsedValue))
+                {
+                    var properties = new Dictionary<string, string>
+                    {
+                        { "MigrationData.createDateInvalid", parsedValue.ToString() },
+                        { "MigrationData.uniqueReceiptId", invoice.UniqueReceiptId.ToString() },
+                        { "MigrationData.fileLineNumber", invoice.FileLineNumber.ToString() }
+                    };
+
+                    validationResultBuilder.AddValidationRuleErrorMessage("MigrationData.validationRuleCreateDate", properties);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Ralvavik.MigrationData.Validation.Service
+{
+    public class FileFormatNotSupportedException : Exception
+    {
+        public FileFormatNotSupportedException(string file)
+            : base("The format of the file $" + file + " is not supported")
+        {
+        }
+    }
+}

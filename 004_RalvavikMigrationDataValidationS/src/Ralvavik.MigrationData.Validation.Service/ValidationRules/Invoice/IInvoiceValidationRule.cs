@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Ralvavik.MigrationData.Shared.Interface;
+using Ralvavik.MigrationData.Validation.Service.Models;
+
+namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
+{
+    public interface IInvoiceValidationRule
+    {
+        void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder);
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Ralvavik.MigrationData.Shared.Interface;
+using Ralvavik.MigrationData.Validation.Service.Models;
+
+namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
+{
+    internal class InvoiceCreateDateStrictDateValidationRule : IInvoiceValidationRule
+    {
+        public static InvoiceCreateDateStrictDateValidationRule FromDefault()
+        {
+            return new InvoiceCreateDateStrictDateValidationRule();
+        }
+
+        public void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder)
+        {
+            foreach (var invoice in invoices)
+            {
+                if (!StrictDateValidator.Validate(invoice.CreatedDate.ToString(), out _))
+                {
+                    var extraProperties = new Dictionary<string, string> 
+                    { 
+                        { "MigrationData.uniqueReceiptId", invoice.UniqueReceiptId.ToString() },
+                        { "MigrationData.fileLineNumber", invoice.FileLineNumber.ToString() }
+                    };
+
+                    validationResultBuilder
+                        .AddValidationRuleErrorMessage("MigrationData.validationRuleCreateDate", extraProperties);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Ralvavik.MigrationData.Shared.Interface;
+using Ralvavik.MigrationData.Validation.Service.Models;
+
+namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.InvoiceItems
+{
+    public class InvoiceItemMissingSkuValidationRule : IInvoiceItemValidationRule
+    {
+        public void Validate(ImportInvoiceItemModel invoiceItem, ImportInvoiceModel invoice, IValidationResultBuilder validationResultBuilder)
+        {
+            if (string.IsNullOrEmpty(invoiceItem.Sku))
+            {
+                var errorMessage = new Dictionary<string, string>
+                {
+                    {"MigrationData.uniqueReceiptId", invoice.UniqueReceiptId.ToString()},
+                    {"MigrationData.fileLineNumber", invoiceItem.FileLineNumber.ToString()},
+                };
+
+                validationResultBuilder
+                    .AddValidationRuleErrorMessage("MigrationData.invoiceMissingSku", errorMessage);
+            }
+        }
+
+        public static InvoiceItemMissingSkuValidationRule FromDefault()
+        {
+            return new InvoiceItemMissingSkuValidationRule();
+        }   
+    }
+}
