@@ -23,7 +23,7 @@ namespace Ralvavik.MigrationData.Validation.Service.Extensions
         {
             var value = elem.ParseString(path);
 
-            return value != null && decimal.TryParse(value.Replace(".", ","), out decimal decimalVal)
+            return value != null && decimal.TryParse(value.Replace(",", "."), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal decimalVal)
                 ? decimalVal
                 : 0m;
         }

@@ -4,7 +4,7 @@ using CsvHelper;
 using CsvHelper.Configuration;
 using CsvHelper.TypeConversion;
 
-namespace Ralvavik.MigrationData.Validation.Service.Helpers.Csv.Maps
+namespace Ralvavik.MigrationData.Validation.Service.Helpers.Csv
 {
     public class TestDecimalConverter : DecimalConverter
     {

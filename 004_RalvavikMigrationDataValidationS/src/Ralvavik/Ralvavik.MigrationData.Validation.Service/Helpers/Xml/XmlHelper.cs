@@ -6,6 +6,7 @@ using System.Xml.Linq;
 using Ralvavik.MigrationData.Storage.Interface;
 using Ralvavik.MigrationData.Validation.Service.Extensions;
 using Ralvavik.MigrationData.Validation.Service.Models;
+using Ralvavik.MigrationData.Validation.Service.ValidationRules;
 using Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice;
 
 namespace Ralvavik.MigrationData.Validation.Service.Helpers.Xml

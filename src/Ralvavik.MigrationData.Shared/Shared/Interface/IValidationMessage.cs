@@ -1,0 +1,9 @@
+namespace Ralvavik.MigrationData.Shared.Interface
+{
+    public interface IValidationMessage
+    {
+        string Key { get; }
+
+        IDictionary<string, string>? KeyValuePairs { get; }
+    }
+}
