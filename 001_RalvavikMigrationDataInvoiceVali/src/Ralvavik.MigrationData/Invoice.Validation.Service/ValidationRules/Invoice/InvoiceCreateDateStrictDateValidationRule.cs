@@ -22,7 +22,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
                 {
                     var properties = new Dictionary<string, string>
                     {
-                        { "MigrationData.createDateInvalid", parsedValue.ToString() },
+                        { "MigrationData.createDateInvalid", invoice.CreatedDate },
                         { "MigrationData.uniqueReceiptId", invoice.UniqueReceiptId.ToString() },
                         { "MigrationData.fileLineNumber", invoice.FileLineNumber.ToString() }
                     };
