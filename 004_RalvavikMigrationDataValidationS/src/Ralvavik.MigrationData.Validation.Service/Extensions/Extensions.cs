@@ -11,6 +11,9 @@ namespace Ralvavik.MigrationData.Validation.Service.Extensions
     {        
         internal static bool EqualsIgnoreCase(this string value, string other) =>
             string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+
+        internal static bool ContainsIgnoreCase(this string value, string other) =>
+            value.Contains(other, StringComparison.OrdinalIgnoreCase);
         
         internal static int ParseInt(this XElement elem, XName path)
         {

@@ -21,7 +21,7 @@ namespace Ralvavik.MigrationData.Point.Validation.Service.ValidationRules.PointT
                 {
                     {
                         "MigrationData.pointTransaction.transactionDateIsNotValid",
-                        parsed.ToString()
+                        pointTransaction.TransactionDate
                     },
                     {
                         "MigrationData.fileLineNumber",

@@ -26,7 +26,7 @@ namespace Ralvavik.MigrationData.Point.Validation.Service.ValidationRules.PointT
                 {
                     {
                         "MigrationData.pointTransaction.validToInvalid",
-                        parsed.ToString()
+                        pointTransaction.ValidTo
                     },
                     {
                         "MigrationData.fileLineNumber",

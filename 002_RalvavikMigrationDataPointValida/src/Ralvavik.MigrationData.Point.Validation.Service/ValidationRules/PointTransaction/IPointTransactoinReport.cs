@@ -1,0 +1,10 @@
+using Ralvavik.MigrationData.Point.Validation.Service.Models;
+using Ralvavik.MigrationData.Shared.Interface;
+
+namespace Ralvavik.MigrationData.Point.Validation.Service.ValidationRules.PointTransaction
+{
+    public interface IPointTransactoinReport
+    {
+        void CreateSummary(IEnumerable<PointTransactionImportModel> pointTransactions, IValidationResultBuilder validationResultBuilder);
+    }
+}
