@@ -8,12 +8,8 @@ namespace Ralvavik.MigrationData.Tests;
 
 public class InvoiceValidationServiceTests
 {
-    private static (ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile)
-    {
-        using var folder = new TestFolder(dataFile);
-        var result = folder.Validate(dataFile, new FileValidationEngine(folder.StorageAccess), new ValidationEngine(folder.StorageAccess), out var fileResult);
-        return (result, fileResult.IsFileValid);
-    }
+    private static (ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile) =>
+        TestFolder.Validate(dataFile, s => new FileValidationEngine(s), s => new ValidationEngine(s));
 
     [Theory]
     [InlineData("Invoice/valid.csv", "2026-01-10", "2026-01-31T10:15:00", "-10")]

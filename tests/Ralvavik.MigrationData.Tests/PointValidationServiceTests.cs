@@ -7,12 +7,8 @@ namespace Ralvavik.MigrationData.Tests;
 
 public class PointValidationServiceTests
 {
-    private static (ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile)
-    {
-        using var folder = new TestFolder(dataFile);
-        var result = folder.Validate(dataFile, new FileValidationEngine(folder.StorageAccess), new ValidationEngine(folder.StorageAccess), out var fileResult);
-        return (result, fileResult.IsFileValid);
-    }
+    private static (ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile) =>
+        TestFolder.Validate(dataFile, s => new FileValidationEngine(s), s => new ValidationEngine(s));
 
     [Theory]
     [InlineData("Point/valid.csv")]

@@ -33,17 +33,19 @@ internal sealed class TestFolder : IDisposable
 
     public string FilePath(string dataFile) => Path.Combine(Folder, Path.GetFileName(dataFile));
 
-    /// <summary>Checks the file's structure, then (when valid) its content, as the program does.</summary>
-    public ValidationResultBuilder Validate(string dataFile, IFileValidationEngine fileEngine, IValidationEngine engine, out IFileValidationResult fileResult)
+    /// <summary>Checks the structure of a copy of the file, then (when valid) its content, as the program does.</summary>
+    public static (ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile,
+        Func<IStorageAccess, IFileValidationEngine> fileEngine, Func<IStorageAccess, IValidationEngine> engine)
     {
-        var result = ValidationResultBuilder.FromFileName(FilePath(dataFile));
-        fileResult = fileEngine.ValidateFileStructure(result.FileName, result);
+        using var folder = new TestFolder(dataFile);
+        var result = ValidationResultBuilder.FromFileName(folder.FilePath(dataFile));
+        var fileResult = fileEngine(folder.StorageAccess).ValidateFileStructure(result.FileName, result);
         if (fileResult.IsFileValid)
         {
-            engine.Validate(fileResult, result);
+            engine(folder.StorageAccess).Validate(fileResult, result);
         }
 
-        return result;
+        return (result, fileResult.IsFileValid);
     }
 
     public void Dispose() => Directory.Delete(Folder, true);

@@ -1,3 +1,4 @@
+using Ralvavik.MigrationData.Shared.Models;
 using Ralvavik.MigrationData.Validation.Service;
 using Ralvavik.MigrationData.Validation.Service.ValidationRules;
 using Xunit;
@@ -7,13 +8,8 @@ namespace Ralvavik.MigrationData.Tests;
 
 public class ValidationServiceTests
 {
-    private static (Shared.Models.ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile)
-    {
-        using var folder = new TestFolder(dataFile);
-        var result = folder.Validate(dataFile, FileValidationEngine.FromStorageAndLiveAccess(folder.StorageAccess),
-            ValidationEngine.FromStorageAccess(folder.StorageAccess), out var fileResult);
-        return (result, fileResult.IsFileValid);
-    }
+    private static (ValidationResultBuilder Result, bool IsFileValid) Validate(string dataFile) =>
+        TestFolder.Validate(dataFile, FileValidationEngine.FromStorageAndLiveAccess, ValidationEngine.FromStorageAccess);
 
     [Fact]
     public void Csv_invoices_report_rule_errors_with_receipt_and_line_and_the_summaries()
