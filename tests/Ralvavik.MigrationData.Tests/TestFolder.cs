@@ -4,6 +4,7 @@ using Ralvavik.MigrationData.Shared.Models;
 using Ralvavik.MigrationData.Storage.Interface;
 using Ralvavik.MigrationData.Storage.Service;
 using Ralvavik.MigrationData.Validation.Interface;
+using Ralvavik.MigrationData.Validation.Service.Models;
 using Xunit;
 
 namespace Ralvavik.MigrationData.Tests;
@@ -46,6 +47,17 @@ internal sealed class TestFolder : IDisposable
         }
 
         return (result, fileResult.IsFileValid);
+    }
+
+    /// <summary>Hands a copy of the XML file, with a text taken out, to the engine without checking its structure first.</summary>
+    public static ValidationResultBuilder ValidateXmlWithout(string dataFile, string removed, Func<IStorageAccess, IValidationEngine> engine)
+    {
+        using var folder = new TestFolder(dataFile);
+        var file = folder.FilePath(dataFile);
+        File.WriteAllText(file, File.ReadAllText(file).Replace(removed, ""));
+        var result = ValidationResultBuilder.FromFileName(file);
+        engine(folder.StorageAccess).Validate(new FileValidationResult { IsFileValid = true, ContentType = ContentType.Xml, File = file }, result);
+        return result;
     }
 
     public void Dispose() => Directory.Delete(Folder, true);

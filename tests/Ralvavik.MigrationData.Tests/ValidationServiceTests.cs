@@ -54,6 +54,14 @@ public class ValidationServiceTests
         Assert.Single(result.ValidationRuleErrorMessages);
     }
 
+    [Fact]
+    public void An_invoice_without_a_match_key_type_is_reported_as_an_error()
+    {
+        var result = ValidateXmlWithout("Invoice/valid.xml", "<matchKeyType>email</matchKeyType>", ValidationEngine.FromStorageAccess);
+
+        HasMessage(result.ValidationRuleErrorMessages, "validationRuleMatchKeyType", ("uniqueReceiptId", "X2"));
+    }
+
     [Theory]
     [InlineData("2026-01-31", true)]
     [InlineData("2026-01-31T10:15:00", true)]

@@ -23,7 +23,7 @@ namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
                     {
                         { "MigrationData.uniqueReceiptId", invoice.UniqueReceiptId.ToString() },
                         { "MigrationData.fileLineNumber", invoice.FileLineNumber.ToString()},
-                        { "MigrationData.matchKeyType", invoice.ImportInvoiceContact.MatchKeyType.ToString()}
+                        { "MigrationData.matchKeyType", invoice.ImportInvoiceContact.MatchKeyType}
                     };
                     validationResultBuilder
                         .AddValidationRuleErrorMessage("MigrationData.validationRuleMatchKeyType", extraProperties);
