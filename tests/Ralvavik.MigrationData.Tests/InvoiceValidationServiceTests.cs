@@ -54,6 +54,14 @@ public class InvoiceValidationServiceTests
         Assert.Equal(10, errors.Count());
     }
 
+    [Fact]
+    public void An_invoice_without_a_match_key_type_is_reported_as_an_error()
+    {
+        var result = ValidateXmlWithout("Invoice/valid.xml", "<matchKeyType>email</matchKeyType>", s => new ValidationEngine(s));
+
+        HasMessage(result.ValidationRuleErrorMessages, "validationRuleMatchKeyType", ("uniqueReceiptId", "X2"));
+    }
+
     [Theory]
     [InlineData("Invoice/missingsku.csv", "missingHeadersSummary", "missingheaders", "sku")]
     [InlineData("Invoice/broken.xml", "XMLDocumentNotValidated", "XmlLineNumber", "11")]

@@ -25,7 +25,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
                 {
                     { "MigrationData.uniqueReceiptId", invoice.UniqueReceiptId.ToString() },
                     { "MigrationData.fileLineNumber", invoice.FileLineNumber.ToString() },
-                    { "MigrationData.matchKeyType", invoice.ImportInvoiceContact.MatchKeyType.ToString() }
+                    { "MigrationData.matchKeyType", invoice.ImportInvoiceContact.MatchKeyType }
                 };
 
                     validationResultBuilder.AddValidationRuleErrorMessage("MigrationData.validationRuleMatchKeyType", properties);
