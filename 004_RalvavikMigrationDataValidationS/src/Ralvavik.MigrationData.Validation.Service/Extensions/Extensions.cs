@@ -159,7 +159,6 @@ namespace Ralvavik.MigrationData.Validation.Service.Extensions
             if (value == null ||
                 type.IsPrimitive ||
                 type == typeof(string) ||
-                type == typeof(Guid) ||
                 type.IsValueType)
             {
                 return value;
