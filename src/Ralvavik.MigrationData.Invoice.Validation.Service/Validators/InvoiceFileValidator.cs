@@ -29,19 +29,19 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.Validators
         public FileValidationResult Validate(string file, IValidationResultBuilder validationResultBuilder)
         {
             var fileValidationRules = new List<IFileValidationRule>();
-            var errorMessages = new FileValidationResult
+            var fileValidationResult = new FileValidationResult
             {
                 File = file
             };
 
             if (Path.GetExtension(file) == ".csv")
             {
-                errorMessages.ContentType = ContentType.Csv;
+                fileValidationResult.ContentType = ContentType.Csv;
                 fileValidationRules.Add(CsvFileValidationRule.FromStorageAccess(_storageAccess));
             }
             else if (Path.GetExtension(file) == ".xml")
             {
-                errorMessages.ContentType = ContentType.Xml;
+                fileValidationResult.ContentType = ContentType.Xml;
                 fileValidationRules.Add(XmlFileValidationRule.FromStorageAccess(_storageAccess));
             }
             else
@@ -53,15 +53,15 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.Validators
 
                 validationResultBuilder.AddValidationRuleErrorMessage("MigrationData.skippedFile", properties);
 
-                errorMessages.ContentType = ContentType.Faulty;
-                errorMessages.IsFileValid = false;
-                return errorMessages;
+                fileValidationResult.ContentType = ContentType.Faulty;
+                fileValidationResult.IsFileValid = false;
+                return fileValidationResult;
             }
 
             foreach (var rule in fileValidationRules)
-                errorMessages.IsFileValid = rule.Validate(errorMessages, validationResultBuilder);
+                fileValidationResult.IsFileValid = rule.Validate(fileValidationResult, validationResultBuilder);
 
-            return errorMessages;
+            return fileValidationResult;
         }
     }
 }

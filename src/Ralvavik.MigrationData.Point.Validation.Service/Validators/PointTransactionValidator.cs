@@ -45,10 +45,10 @@ namespace Ralvavik.MigrationData.Point.Validation.Service.Validators
                 return;
             }
 
-            ValidateInvoices(models, validationResultBuilder);
+            ValidatePointTransactions(models, validationResultBuilder);
         }
 
-        private void ValidateInvoices(IEnumerable<PointTransactionImportModel> pointTransactions, IValidationResultBuilder validationResultBuilder)
+        private void ValidatePointTransactions(IEnumerable<PointTransactionImportModel> pointTransactions, IValidationResultBuilder validationResultBuilder)
         {
             foreach (var validationRule in _pointTransactionValidationRule)
             {

@@ -7,7 +7,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
 {
     internal class InvoiceMatchKeyTypeValidationRule : IInvoiceValidationRule
     {
-        private static readonly string[] validMatachKeyType = new[]
+        private static readonly string[] validMatchKeyTypes = new[]
         { "contactId", "memberNumber", "socialSecurityNumber", "mobilePhone", "email", "externalId" };
 
         public static InvoiceMatchKeyTypeValidationRule FromDefault()
@@ -19,7 +19,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
         {
             foreach (var invoice in invoices)
             {
-                if (!validMatachKeyType.Contains(invoice.ImportInvoiceContact.MatchKeyType))
+                if (!validMatchKeyTypes.Contains(invoice.ImportInvoiceContact.MatchKeyType))
                 {
                     var properties = new Dictionary<string, string>
                 {

@@ -14,7 +14,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
 
         public void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder)
         {
-            var parentWithoutChildren = invoices.Where(invoiceItem => !invoiceItem.ImportedInvoiceItems.Any()).ToList();
+            var parentWithoutChildren = invoices.Where(invoice => !invoice.ImportedInvoiceItems.Any()).ToList();
 
             if (!parentWithoutChildren.Any())
                 return;

@@ -30,7 +30,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
                     {ValidationMessageVariables.Currency, currencyItem.Key},
                     {ValidationMessageVariables.CurrencyCount, currencyItem.Count().ToString()},
                     {ValidationMessageVariables.TotalInvoiceItemCurrency, invoices.Where(invoice => invoice.Currency == currencyItem.Key)
-                                                                    .Sum(invoiceItem => invoiceItem.ImportedInvoiceItems.Count).ToString()},
+                                                                    .Sum(invoice => invoice.ImportedInvoiceItems.Count).ToString()},
                 };
                 validationResultBuilder.AddValidationMessage(
                     ValidationMessageIdentifiers.CurrencySummary, variables);

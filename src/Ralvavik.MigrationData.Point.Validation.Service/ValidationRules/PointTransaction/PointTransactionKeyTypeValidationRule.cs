@@ -13,10 +13,10 @@ namespace Ralvavik.MigrationData.Point.Validation.Service.ValidationRules.PointT
 
         public void Validate(IEnumerable<PointTransactionImportModel> pointTransactions, IValidationResultBuilder validationResultBuilder)
         {
-            var transactionTypeValidItems = new[] { "memberNumber", "externalId", "contactId" };
+            var keyTypeValidItems = new[] { "memberNumber", "externalId", "contactId" };
 
             var items = pointTransactions
-                .Where(item => transactionTypeValidItems.All(x => !item.KeyType.ContainsIgnoreCase(x)));
+                .Where(item => keyTypeValidItems.All(x => !item.KeyType.ContainsIgnoreCase(x)));
 
             foreach (var pointTransaction in items)
             {

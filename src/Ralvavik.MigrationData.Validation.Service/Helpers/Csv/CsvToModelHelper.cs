@@ -55,8 +55,8 @@ namespace Ralvavik.MigrationData.Validation.Service.Helpers.Csv
                 ImportInvoiceModel currentInvoice = null;
                 while (csv.Read())
                 {
-                    var isItemLine = csv.GetField<string>("header") == "1";
-                    if (isItemLine)
+                    var isHeaderLine = csv.GetField<string>("header") == "1";
+                    if (isHeaderLine)
                     {
                         currentInvoice = csv.GetRecord<ImportInvoiceModel>();
                         currentInvoice.FileLineNumber = csv.Context.Parser.Row;

@@ -16,20 +16,20 @@ namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
 
         public void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder)
         {
-            var missMachedGrossPrice = invoices
+            var mismatchedGrossPrice = invoices
                 .Where(x => x.TotalGrossPrice != x
                         .ImportedInvoiceItems
                         .Sum(r => CheckPositiveNegativeValue(r.GrossPaidPrice, r.Type)))
                 .ToList();
 
-            if (missMachedGrossPrice.Any())
+            if (mismatchedGrossPrice.Any())
             {
-                foreach (var missmatchedItem in missMachedGrossPrice)
+                foreach (var mismatchedItem in mismatchedGrossPrice)
                 {
                     var extraProperties = new Dictionary<string, string>
                     {
-                        { "MigrationData.uniqueReceiptId", missmatchedItem.UniqueReceiptId.ToString() },
-                        { "MigrationData.fileLineNumber", missmatchedItem.FileLineNumber.ToString() }
+                        { "MigrationData.uniqueReceiptId", mismatchedItem.UniqueReceiptId.ToString() },
+                        { "MigrationData.fileLineNumber", mismatchedItem.FileLineNumber.ToString() }
                     };
 
                     validationResultBuilder

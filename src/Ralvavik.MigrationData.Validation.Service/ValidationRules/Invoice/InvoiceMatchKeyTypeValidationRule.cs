@@ -7,7 +7,7 @@ namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
 {
     internal class InvoiceMatchKeyTypeValidationRule : IInvoiceValidationRule
     {
-        private static readonly string[] validMatachKeyType = new string[] { "contactId", "memberNumber", "socialSecurityNumber", "mobilePhone", "email", "externalId" };
+        private static readonly string[] validMatchKeyTypes = new string[] { "contactId", "memberNumber", "socialSecurityNumber", "mobilePhone", "email", "externalId" };
         public static InvoiceMatchKeyTypeValidationRule FromDefault()
         {
             return new InvoiceMatchKeyTypeValidationRule();
@@ -17,7 +17,7 @@ namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
         {
             foreach (var invoice in invoices)
             {
-                if (!validMatachKeyType.Contains(invoice.ImportInvoiceContact.MatchKeyType))
+                if (!validMatchKeyTypes.Contains(invoice.ImportInvoiceContact.MatchKeyType))
                 {
                     var extraProperties = new Dictionary<string, string>
                     {

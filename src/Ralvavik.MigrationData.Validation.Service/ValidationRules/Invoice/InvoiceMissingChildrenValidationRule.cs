@@ -14,7 +14,7 @@ namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
 
         public void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder)
         {
-            var missingChildren = invoices.Where(invoiceItem => !invoiceItem.ImportedInvoiceItems.Any());
+            var missingChildren = invoices.Where(invoice => !invoice.ImportedInvoiceItems.Any());
 
             foreach (var invoice in missingChildren)
             {

@@ -31,7 +31,7 @@ namespace Ralvavik.MigrationData.Validation.Service.ValidationRules.Invoice
                 {
                     { "MigrationData.currency", currencyItem.Key },
                     { "MigrationData.currencyCount", currencyItem.Count().ToString() },
-                    { "MigrationData.totalInvoiceItemCurrency", invoices.Where(invoice => invoice.Currency == currencyItem.Key).Sum(invoiceItem => invoiceItem.ImportedInvoiceItems.Count).ToString() }
+                    { "MigrationData.totalInvoiceItemCurrency", invoices.Where(invoice => invoice.Currency == currencyItem.Key).Sum(invoice => invoice.ImportedInvoiceItems.Count).ToString() }
                 };
 
                 validationResultBuilder.AddValidationMessage("MigrationData.currencySummary", message);
