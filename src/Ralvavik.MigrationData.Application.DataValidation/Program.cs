@@ -186,16 +186,14 @@ internal class Program
             new("StorageAccessPath", directoryPath)
         };
 
-        var configuration = new ConfigurationBuilder()
+        return new ConfigurationBuilder()
             .AddInMemoryCollection(initialData)
             .Build();
-
-        return configuration;
     }
 
     private static IServiceProvider GetServiceProviderForInvoice(ILogger logger, string directoryPath)
     {
-        var serviceProvider = new ServiceCollection()
+        return new ServiceCollection()
             .AddLogging()
             .AddSingleton(logger)
             .AddSingleton(GetConfiguration(directoryPath))
@@ -204,12 +202,11 @@ internal class Program
             .AddSingleton<IFileValidationEngine, InvoiceValidation.FileValidationEngine>()
             .AddSingleton<ITransformationManager, TransformationManager>()
             .BuildServiceProvider();
-        return serviceProvider;
     }
 
     private static IServiceProvider GetServiceProviderForPoint(ILogger logger, string directoryPath)
     {
-        var serviceProvider = new ServiceCollection()
+        return new ServiceCollection()
             .AddLogging()
             .AddSingleton(logger)
             .AddSingleton(GetConfiguration(directoryPath))
@@ -218,6 +215,5 @@ internal class Program
             .AddSingleton<IFileValidationEngine, PointValidation.FileValidationEngine>()
             .AddSingleton<ITransformationManager, TransformationManager>()
             .BuildServiceProvider();
-        return serviceProvider;
     }
 }

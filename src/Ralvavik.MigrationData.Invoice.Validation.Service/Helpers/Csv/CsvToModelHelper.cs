@@ -70,7 +70,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.Helpers.Csv
                 if (csv.GetField<string>("header") == "1")
                 {
                     receipt = csv.GetRecord<ImportInvoiceModel>();
-                    receipt!.FileLineNumber = (int)csv.Context.Parser.Row;
+                    receipt!.FileLineNumber = csv.Context.Parser.Row;
                     output.Add(receipt);
                 }
                 else
@@ -82,7 +82,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.Helpers.Csv
                     }
 
                     var invoiceItem = csv.GetRecord<ImportInvoiceItemModel>();
-                    invoiceItem!.FileLineNumber = (int)csv.Context.Parser.Row;
+                    invoiceItem!.FileLineNumber = csv.Context.Parser.Row;
                     receipt!.ImportedInvoiceItems.Add(invoiceItem);
                 }
 

@@ -15,10 +15,9 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.ValidationRules.Invo
 
         public void Validate(IEnumerable<ImportInvoiceModel> invoices, IValidationResultBuilder validationResultBuilder)
         {
-            DateTimeOffset parsedValue;
             foreach (var invoice in invoices)
             {
-                if (!StrictDateValidator.Validate(invoice.CreatedDate.ToString(), out parsedValue))
+                if (!StrictDateValidator.Validate(invoice.CreatedDate.ToString(), out _))
                 {
                     var properties = new Dictionary<string, string>
                     {

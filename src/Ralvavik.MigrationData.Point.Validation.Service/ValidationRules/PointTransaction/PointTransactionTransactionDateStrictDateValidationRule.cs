@@ -15,7 +15,7 @@ namespace Ralvavik.MigrationData.Point.Validation.Service.ValidationRules.PointT
         {           
             foreach (var pointTransaction in pointTransactions)
             {
-                if (!StrictDateValidator.Validate(pointTransaction.TransactionDate, out DateTimeOffset parsed))
+                if (!StrictDateValidator.Validate(pointTransaction.TransactionDate, out _))
                 {
                     var validationContext = new Dictionary<string, string>
                 {

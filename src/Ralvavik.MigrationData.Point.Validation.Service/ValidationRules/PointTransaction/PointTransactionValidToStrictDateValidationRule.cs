@@ -20,7 +20,7 @@ namespace Ralvavik.MigrationData.Point.Validation.Service.ValidationRules.PointT
                     continue;
                 }
 
-                if (!StrictDateValidator.Validate(pointTransaction.ValidTo, out DateTimeOffset parsed))
+                if (!StrictDateValidator.Validate(pointTransaction.ValidTo, out _))
                 {
                     var validationContext = new Dictionary<string, string>
                 {

@@ -39,7 +39,7 @@ namespace Ralvavik.MigrationData.Validation.Service.Helpers.Xml
 
         private static ImportInvoiceModel ParseTransaction(XElement transactionElement)
         {
-            var transaction = new ImportInvoiceModel()
+            return new ImportInvoiceModel()
             {
                 ImportedInvoiceItems = transactionElement.Descendants(ns + "item").Select(ParseTransactionItem).ToList(),
                 PaymentMethod = transactionElement.Descendants(ns + "paymentMethod").Select(ParseTransactionPaymentMethod).FirstOrDefault(),
@@ -54,13 +54,11 @@ namespace Ralvavik.MigrationData.Validation.Service.Helpers.Xml
                                transactionElement.ParseDecimal(ns + "exchangeRateToGroupCurrency"),
                 CreatedDate = transactionElement.ParseString(ns + "createdDate")
             };
-
-            return transaction;
         }
 
         private static ImportInvoiceItemModel ParseTransactionItem(XElement itemElement)
         {
-            var transactionItem = new ImportInvoiceItemModel()
+            return new ImportInvoiceItemModel()
             {
                 ArticleName = itemElement.ParseString(ns + "articleName"),
                 GrossPaidPrice = itemElement.ParseDecimal(ns + "grossPaidPrice"),
@@ -90,32 +88,26 @@ namespace Ralvavik.MigrationData.Validation.Service.Helpers.Xml
                 Discount = itemElement.ParseDecimal(ns + "discount"),
                 Type = itemElement.ParseString(ns + "type"),
             };
-
-            return transactionItem;
         }
 
         private static ImportInvoiceContactModel ParseTransactionContact(XElement contactElement)
         {
-            var transactionContact = new ImportInvoiceContactModel()
+            return new ImportInvoiceContactModel()
             {
                 ContactType = contactElement.ParseString(ns + "contactType"),
                 MatchKey = contactElement.ParseString(ns + "matchKey"),
                 MatchKeyType = contactElement.ParseString(ns + "matchKeyType")
             };
-
-            return transactionContact;
         }
 
         private static ImportInvoicePaymentMethodModel ParseTransactionPaymentMethod(XElement paymentMethodElement)
         {
-            var paymentMethod = new ImportInvoicePaymentMethodModel()
+            return new ImportInvoicePaymentMethodModel()
             {
                 Description = paymentMethodElement.ParseString(ns + "description"),
                 Value = paymentMethodElement.ParseString(ns + "value"),
                 Type = paymentMethodElement.ParseString(ns + "type")
             };
-
-            return paymentMethod;
         }
 
         private static DateTimeOffset ParseWithStrictDateValidation(string date)
