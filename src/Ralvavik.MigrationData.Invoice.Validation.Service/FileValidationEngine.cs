@@ -14,7 +14,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service
         private readonly IStorageAccess _storageAccess;
 
         /// <summary>
-        ///     *initializes a new instance of FileValidationEngine
+        ///     initializes a new instance of FileValidationEngine
         /// </summary>
         public FileValidationEngine(IStorageAccess storageAccess)
         {

@@ -20,7 +20,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service
         private readonly IStorageAccess _storageAccess;
 
         /// <summary>
-        ///     *initializes a new instance of ValidationEngine
+        ///     initializes a new instance of ValidationEngine
         /// </summary>
         public ValidationEngine(IStorageAccess storageAccess)
         {

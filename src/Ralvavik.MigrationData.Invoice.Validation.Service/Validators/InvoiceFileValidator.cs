@@ -14,7 +14,7 @@ namespace Ralvavik.MigrationData.Invoice.Validation.Service.Validators
         private readonly IStorageAccess _storageAccess;
 
         /// <summary>
-        /// *Initializes a new instance of InvoiceFileValidator.
+        /// Initializes a new instance of InvoiceFileValidator.
         /// </summary>
         private InvoiceFileValidator(IStorageAccess storageAccess)
         {
